@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace TALRANIA.Net.Communication
+{
+    public class MyQueueWaitHandle<T> : ConcurrentQueue<T>, IDisposable
+    {
+        private AutoResetEvent mut;
+
+        public MyQueueWaitHandle()
+        {
+            mut = new AutoResetEvent(false);
+        }
+
+        /// <summary>
+        /// Hides the base Enqueue rather than overriding it, so only calls made through this type
+        /// set the event.
+        /// </summary>
+        public void Enqueue(T obj)
+        {
+            base.Enqueue(obj);
+            mut.Set();
+        }
+
+        public bool TryDequeue(out T obj)
+        {
+            if (this.IsEmpty)
+            {
+                obj = default(T);
+                return false;
+            };
+            var found = base.TryDequeue(out obj);
+            // The event is left signalled while items remain, so a consumer woken by it keeps
+            // draining and one Set is not lost when several items were queued.
+            if (this.Count <= 0)
+            {
+                mut.Reset();
+                return found;
+            }
+            mut.Set();
+            return found;
+
+        }
+
+        public void Clear()
+        {
+            while (!this.IsEmpty)
+            {
+                T lastItem;
+                base.TryDequeue(out lastItem);
+
+            }
+        }
+
+        public AutoResetEvent GetWaitHandle()
+        {
+            return mut;
+        }
+
+
+        /** Here we signal the handle in order to release waiting threads and avoid starving. 
+		In case of Stop request this releases the waited handles.
+		*/
+        public void Dispose()
+        {
+            // Only sets the event, waking a waiting consumer so it can see a stop request; the
+            // handle itself is not released.
+            mut.Set();
+        }
+    }
+
+
+
+
+}
