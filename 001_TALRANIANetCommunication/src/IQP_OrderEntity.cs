@@ -1,3 +1,4 @@
+using IqpFraming = TALRANIA.ProtocolFraming.IqpFraming;
 using TALRANIA.Net.Common;
 using System;
 using System.Collections.Generic;

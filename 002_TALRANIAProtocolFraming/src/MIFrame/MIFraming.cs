@@ -7,7 +7,7 @@ using System.IO;
 namespace TALRANIA.ProtocolFraming.MIFrame
 {
     /// <summary>
-    /// Character-driven framer. The header is "TALRANIA" followed by STX, and then comes the
+    /// Character-driven framer. The header is "S21" followed by STX, and then comes the
     /// sequence number, the packet type and the fields, each ending in STX; ETX closes the frame.
     /// </summary>
     public class MIFraming : MICommonFraming, IFraming
@@ -198,8 +198,8 @@ namespace TALRANIA.ProtocolFraming.MIFrame
         {
             MIData fd = frameData as MIData;
             var buffer = new MemoryStream();
-            // Writes only the first 3 bytes of the encoded string as the leading header.
-            buffer.Write(Encoding.UTF8.GetBytes("TALRANIA"), 0, 3);
+            // The same 3-byte header that ProcessStream syncs on.
+            buffer.Write(Encoding.UTF8.GetBytes("S21"), 0, 3);
             buffer.WriteByte(ConstStx);
             // The length passed is a char count, so it matches the byte count only when every
             // character encodes to one UTF-8 byte.
