@@ -1080,9 +1080,8 @@ namespace TALRANIA.Net.Communication
 		{
 			if (SubscriptionSemaphore.Subscribe(CFilterMarketInfoKeyName, IQPDataTypeEnum.SystemMessage))
 			{
-				// GenerateMarketInfoDataRequest takes the opposite polarity to the other WS
-				// requests: here true subscribes and false unsubscribes.
-				_iqpInfoCommWS.SentData(_iqp_framingWS.GenerateMarketInfoDataRequest(true));
+				// As with the other WS requests, false subscribes and true unsubscribes.
+				_iqpInfoCommWS.SentData(_iqp_framingWS.GenerateMarketInfoDataRequest(false));
 			}
 		}
 
@@ -1091,7 +1090,7 @@ namespace TALRANIA.Net.Communication
 		{
 			if (SubscriptionSemaphore.Unsubscribe(CFilterMarketInfoKeyName, IQPDataTypeEnum.SystemMessage))
 			{
-				_iqpInfoCommWS.SentData(_iqp_framingWS.GenerateMarketInfoDataRequest(false));
+				_iqpInfoCommWS.SentData(_iqp_framingWS.GenerateMarketInfoDataRequest(true));
 			}
 		}
 

@@ -161,7 +161,6 @@ namespace TALRANIA.Net.Communication
                 {
 
                     this.rtThread.Join(3000);
-                    this.rtThread.Abort();
                     this.rtThread = null;
                 }
             }
@@ -177,7 +176,6 @@ namespace TALRANIA.Net.Communication
                 if (this.rtThreadRecv != null)
                 {
                     this.rtThreadRecv.Join(3000);
-                    this.rtThreadRecv.Abort();
                     this.rtThreadRecv = null;
                 }
             }
