@@ -252,6 +252,24 @@ namespace TALRANIA.StandIn
             }
         }
 
+        /// <summary>
+        /// Sets a client's password (its id is its login) when oldPassword is the stored one; false
+        /// for an unknown client or a wrong password.
+        /// </summary>
+        public bool ChangePassword(string clientId, string oldPassword, string newPassword)
+        {
+            lock (Sync)
+            {
+                ClientData client = Clients.FirstOrDefault(c => c.Id == clientId);
+                if (client == null || client.Password != oldPassword)
+                {
+                    return false;
+                }
+                client.Password = newPassword;
+                return true;
+            }
+        }
+
         public static double ParseDouble(string text)
         {
             double value;
