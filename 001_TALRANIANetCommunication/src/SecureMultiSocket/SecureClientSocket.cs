@@ -110,7 +110,8 @@ namespace TALRANIA.SecureMultiSocket
 
         /// <summary>
         /// Reads header and payload exactly, so a block split across reads is joined and two
-        /// blocks in one read are parted. Ends quietly when the connection drops or is closed.
+        /// blocks in one read are parted. Ends quietly when the connection drops or is closed,
+        /// whatever the stream throws then.
         /// </summary>
         private void ReadBlocks(Stream stream)
         {
@@ -131,13 +132,14 @@ namespace TALRANIA.SecureMultiSocket
                     RaiseBlock(header[0], new ReceiveEventArgs { ReceivedData = new List<byte>(payload) });
                 }
             }
-            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
+            catch (Exception)
             {
             }
         }
 
         /// <summary>
-        /// A block on an unknown channel is skipped.
+        /// A block on an unknown channel is skipped. A handler's exception is written out and does
+        /// not stop the reader.
         /// </summary>
         private void RaiseBlock(byte channel, ReceiveEventArgs args)
         {
@@ -149,7 +151,14 @@ namespace TALRANIA.SecureMultiSocket
                 case ChannelRT: handler = OnReceiveDataRT; break;
                 case ChannelRtbo: handler = OnReceiveDataRtbo; break;
             }
-            handler?.Invoke(this, args);
+            try
+            {
+                handler?.Invoke(this, args);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("error: channel " + channel + " handler: " + ex.Message);
+            }
         }
     }
 }
