@@ -131,7 +131,7 @@ namespace TALRANIA.SecureMultiSocket
                     RaiseBlock(header[0], new ReceiveEventArgs { ReceivedData = new List<byte>(payload) });
                 }
             }
-            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
+            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is NotSupportedException)
             {
             }
         }
