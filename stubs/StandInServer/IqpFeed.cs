@@ -1,3 +1,4 @@
+// STAND-IN for the trading servers' IQP socket feed, for tests and the example only.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

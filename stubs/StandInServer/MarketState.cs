@@ -1,3 +1,4 @@
+// STAND-IN for the trading servers' state (reference data and what it books), for tests and the example only.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+// STAND-IN for the trading servers' IQP web-socket feed, for tests and the example only.
 using System;
 using System.Collections.Generic;
 using System.IO;
