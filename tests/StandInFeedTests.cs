@@ -272,12 +272,16 @@ namespace TALRANIA.Tests
 
             IqpPriceData price = Next(ws.QuoteFrameRecv, ws.QuoteFrameRecvEvent, p => p.Code == "DGTL");
             Assert.Equal(("83", "-1", "84", "-1.19"), (price.LastPx, price.ChangePx, price.ClosePx, price.ChangePxPercent));
-            Assert.Equal("900000000", Next(ws.VVFFrameRecv, ws.VVFFrameRecvEvent, v => v.Code == "DGTL").Volume);
+            IQP_QuoteEntity quote = new IQP_QuoteEntity();
+            quote.InitFromQuoteDataWS(price);
+            quote.InitFromVVFDataWS(Next(ws.VVFFrameRecv, ws.VVFFrameRecvEvent, v => v.Code == "DGTL"));
+            Assert.Equal((83.0, -1.19, 900000000.0, 84.0), (quote.LastTradedPrice, quote.PercentageChange, quote.TradableVolume, quote.AveragePrice));
             IqpOrderBookData book = TakeBook(ws.BestQuoteFrameRecv, ws.BestQuoteFrameRecvEvent, "RGDGTL");
             Assert.Equal(("82", "15000000", "1", "83"), (book.BidData[0].Price, book.BidData[0].Volume, book.BidData[0].Count, book.OfferData[0].Price));
             IqpRankingData rank = Next(ws.Top20FrameRecv, ws.Top20FrameRecvEvent, r => true);
             Assert.Equal(("ByGainDnPct", "DGTL", "TLKN", ""), (rank.RankingType, rank.Top1, rank.Top2, rank.Top3));
-            Assert.Equal("7030.685", Next(ws.QuoteIDXFrameRecv, ws.QuoteIDXFrameRecvEvent, p => true).LastPx);
+            quote.InitFromQuoteIDXDataWS(Next(ws.QuoteIDXFrameRecv, ws.QuoteIDXFrameRecvEvent, p => true));
+            Assert.Equal(("COMPOSITE", 7030.685, 83.0), (quote.Code, quote.LastIndex, quote.LastTradedPrice));
             IqpIndexMemberRatioData ratio = Next(ws.IndexRatioFrameRecv, ws.IndexRatioFrameRecv.GetWaitHandle(), r => true);
             Assert.Equal(("AGRO", "31.96", 5), (ratio.RatioList[0].Code, ratio.RatioList[0].Ratio, ratio.RatioList.Count));
             string session = Next(ws.SessionrameRecv, ws.SessionrameRecvEvent, s => true);
