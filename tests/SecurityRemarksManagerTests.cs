@@ -126,6 +126,8 @@ namespace TALRANIA.Tests
         [InlineData("COMPOSITE", "Jakarta Composite Index")]
         [InlineData(" lq45", "LQ45 Index")]
         [InlineData("IDXVESTA28", "IDX-Infovesta Multi-Factor 28")]
+        [InlineData("IDXQ30", "IDX Quality30 Index")]
+        [InlineData("PRIMBANK10", "IDX-PEFINDO Prime Bank")]
         [InlineData("NOSUCH", "NOSUCH")]
         public void GetIndexName_DefaultsWhenFileMissing(string code, string name)
         {

@@ -191,7 +191,7 @@ namespace TALRANIA.Net.Communication
 			}
 			else
 			{
-				Console.WriteLine($"error: Invalid data received in _iqp_framing_OnTop20Frame. Expected type: Top20EventArgs, Received type: {e.Top20Data?.GetType().Name ?? "null"}, Data content: {e.Top20Data?.ToString() ?? "null"}");
+				Console.WriteLine($"error: Invalid data received in _iqp_framing_OnTop20Frame. Expected type: Top20FrameData, Received type: {e.Top20Data?.GetType().Name ?? "null"}, Data content: {e.Top20Data?.ToString() ?? "null"}");
 			}
 		}
 
@@ -206,7 +206,7 @@ namespace TALRANIA.Net.Communication
 			}
 			else
 			{
-				Console.WriteLine($"error: Invalid data received in _iqp_framing_OnTradeFrame. Expected type: TradeEventArgs, Received type: {e.TradeData?.GetType().Name ?? "null"}, Data content: {e.TradeData?.ToString() ?? "null"}");
+				Console.WriteLine($"error: Invalid data received in _iqp_framing_OnTradeFrame. Expected type: TradeFrameData, Received type: {e.TradeData?.GetType().Name ?? "null"}, Data content: {e.TradeData?.ToString() ?? "null"}");
 			}
 		}
 
@@ -229,7 +229,7 @@ namespace TALRANIA.Net.Communication
 			}
 			else
 			{
-				Console.WriteLine($"error: Invalid data received in _iqp_framing_OnQuoteFrame. Expected type: QuoteEventArgs, Received type: {e.QuoteData?.GetType().Name ?? "null"}, Data content: {e.QuoteData?.ToString() ?? "null"}");
+				Console.WriteLine($"error: Invalid data received in _iqp_framing_OnQuoteFrame. Expected type: QuoteFrameData, Received type: {e.QuoteData?.GetType().Name ?? "null"}, Data content: {e.QuoteData?.ToString() ?? "null"}");
 			}
 		}
 

@@ -256,14 +256,14 @@ namespace TALRANIA.Net.Communication
             this.mIndexList.Add(new IndexData("Index20", "IDX80", "IDX80 Index"));
             this.mIndexList.Add(new IndexData("Index21", "IDXV30", "IDX Value30 Index"));
             this.mIndexList.Add(new IndexData("Index22", "IDXG30", "IDX Growth30 Index"));
-            this.mIndexList.Add(new IndexData("Index23", "IDXQ30", "IDXESGL Index"));
+            this.mIndexList.Add(new IndexData("Index23", "IDXQ30", "IDX Quality30 Index"));
             this.mIndexList.Add(new IndexData("Index24", "IDXESGL", "IDX ESG Leaders"));
             this.mIndexList.Add(new IndexData("Index25", "IDXMESBUMN", "IDX-MES BUMN 17 Index"));
             this.mIndexList.Add(new IndexData("Index26", "ESGSKEHATI", "ESG Sector Leaders IDX KEHATI Index"));
             this.mIndexList.Add(new IndexData("Index27", "ESGQKEHATI", "ESG Quality 45 IDX KEHATI Index"));
             this.mIndexList.Add(new IndexData("Index28", "IDXSHAGROW", "IDX Sharia Growth"));
             this.mIndexList.Add(new IndexData("Index29", "IDXLQ45LCL", "IDX LQ45 Low Carbon Leaders"));
-            this.mIndexList.Add(new IndexData("Index30", "PRIMBANK10", "IDX-PEFINDO Prime Ban"));
+            this.mIndexList.Add(new IndexData("Index30", "PRIMBANK10", "IDX-PEFINDO Prime Bank"));
             this.mIndexList.Add(new IndexData("Index31", "ECONOMIC30", "IDX Cyclical Economy 30"));
             this.mIndexList.Add(new IndexData("Index32", "IDXVESTA28", "IDX-Infovesta Multi-Factor 28"));
         }
