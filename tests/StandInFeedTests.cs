@@ -246,13 +246,21 @@ namespace TALRANIA.Tests
             string session = Next(first.SessionFrameRecv, first.SessionFrameRecvEvent, s => true);
             Assert.Contains(session, new[] { before, MarketView.SessionText(DateTime.Now) });
             first.InterestingOnQuote("KONS");
+            first.InterestingOnLiveOrder();
             NextQuote(first, "KONS");
 
             IqpCommunication second = Connect();
+            OrderQueue orders = new OrderQueue();
+            second.DataQueue = orders;
             second.ResendAllInterestingInfo();
 
             Assert.Equal(2530, NextQuote(second, "KONS").LastTradedPrice);
+            RoundTrip(second, "KONS");
+            Place("KONS", "S", 2600, 1);
+            OrderFrameData order = Next(orders.Orders, orders.Pushed, o => true);
+            Assert.Equal(("O", "KONS", "S", "2600"), (order.Status, order.Code, order.OrderCommand, order.Price));
             second.DeinterestingOnQuote("KONS");
+            second.DeinterestingOnLiveOrder();
         }
 
         [Fact]

@@ -692,10 +692,16 @@ namespace TALRANIA.Net.Communication
 
 					// LiveOrder
 					case IQPDataTypeEnum.OrderData:
+						{
+							// Live orders have only a socket path. The frame goes out directly,
+							// leaving the registry as it is.
+							SubsLiveOrderFrameData frame = new SubsLiveOrderFrameData();
 
-						// Unlike the other cases, this goes through Subscribe, so a frame is sent
-						// only when Subscribe returns true for an entry that is already recorded.
-						InterestingOnLiveOrder();
+							frame.Status = "1";
+
+							byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(_iqp_framing.CreateFrame(frame));
+							_socket.SendDataIqp(utf8Bytes);
+						}
 
 						break;
 
