@@ -96,12 +96,12 @@ namespace TALRANIA.Tests
         }
 
         [Fact]
-        public void OrderBookFramesAreKeyedOnTypeAndCodeAndAHeldEntryIsKept()
+        public void OrderBookFramesAreKeyedOnTypeAndCodeAndTheNewestReplacesAHeldEntry()
         {
             IqpCommunication comm = Feed("#BQO|B|BBCA|1\n#BQO|S|BBCA|2\n#BQO|B|BBCA|3\n");
 
             Assert.Equal(2, comm.BestQuoteFrameRecv.Count);
-            Assert.Equal("1", comm.BestQuoteFrameRecv[("B" + "BBCA").GetHashCode()].IEP);
+            Assert.Equal("3", comm.BestQuoteFrameRecv[("B" + "BBCA").GetHashCode()].IEP);
             Assert.Equal("2", comm.BestQuoteFrameRecv[("S" + "BBCA").GetHashCode()].IEP);
         }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -80,6 +81,39 @@ namespace TALRANIA.Tests
                 Assert.Empty(comm.rxQueueRT);
                 Assert.Empty(comm.rxQueueHiRT);
                 Assert.Empty(comm.rxQueueOrderRT);
+            }
+        }
+
+        [Fact]
+        public void RequestTradeLimitClient_SendsTheLiquidityWithADotUnderACommaCulture()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                using (SecureClientSocket socket = new SecureClientSocket("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port))
+                using (RTCommunication comm = new RTCommunication())
+                {
+                    socket.Connect();
+                    comm.Initialize(socket);
+                    using (TcpClient server = listener.AcceptTcpClient())
+                    {
+                        CultureInfo.CurrentCulture = new CultureInfo("id-ID");
+                        comm.RequestTradeLimitClient("C001", 1.5, "AGRO", "RG");
+
+                        RTTradeLimitDataRequest expected = new RTTradeLimitDataRequest { ClientId = "C001", StockID = "AGRO", Liquidity = "1.5", BoardID = "RG" };
+                        byte[] want = comm.RTFraming.CreateFrame(expected);
+                        byte[] got = new byte[5 + want.Length];
+                        server.GetStream().ReadExactly(got, 0, got.Length);
+                        Assert.Equal(want, got.Skip(5));
+                    }
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                listener.Stop();
             }
         }
 

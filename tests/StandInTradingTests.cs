@@ -248,5 +248,19 @@ namespace TALRANIA.Tests
             Assert.Equal(TradingDesk.BackOfficeTradeType, frame.PacketType);
             Assert.Equal(new[] { "1", "5000001", "1", "1000001", "C001", "AGRO", "B", "7250", "3", "300", "2175000", "497825000" }, frame.Fields.Take(12));
         }
+
+        [Fact]
+        public void RTBO_ANewChannelOnTheSocketGetsTradesAfterTheOldOneIsDisposed()
+        {
+            _rtbo.Dispose();
+            RtboCommunication rtbo = new RtboCommunication();
+            rtbo.Initialize(_socket);
+            BlockingCollection<BackOfficeData> frames = new BlockingCollection<BackOfficeData>();
+            rtbo.RtboFraming.OnNewFrame += (s, e) => frames.Add((BackOfficeData)e.Data);
+
+            PlaceOrder("C001", "AGRO", "B", 7300, 3);
+
+            Assert.True(frames.TryTake(out _, Timeout));
+        }
     }
 }

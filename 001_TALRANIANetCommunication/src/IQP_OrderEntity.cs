@@ -514,8 +514,9 @@ namespace TALRANIA.Net.Communication
             }
 
             /// <summary>
-            /// Parses with the current culture's number format. A missing, null or unparsable value
-            /// returns defaultValue, so the result is never NaN from a missing field.
+            /// Parses the feed's dot-decimal text whatever the culture. A missing, null or
+            /// unparsable value returns defaultValue, so the result is never NaN from a missing
+            /// field.
             /// </summary>
             public double getDataDblValue(int fieldId, double defaultValue = 0)
             {
@@ -524,7 +525,7 @@ namespace TALRANIA.Net.Communication
 
                 // TryParse sets value to 0 on failure, which is why defaultValue is returned
                 // explicitly here rather than value.
-                if (double.TryParse(strValue, out value) == false)
+                if (double.TryParse(strValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value) == false)
                 {
                     return defaultValue;
                 }
@@ -540,7 +541,7 @@ namespace TALRANIA.Net.Communication
             {
                 double number = defaultValue;
 
-                if (double.TryParse(value, out number) == false)
+                if (double.TryParse(value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out number) == false)
                 {
                     return defaultValue;
                 }

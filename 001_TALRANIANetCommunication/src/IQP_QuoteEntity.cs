@@ -579,13 +579,13 @@ namespace TALRANIA.Net.Communication
         }
 
         /// <summary>
-        /// double.TryParse uses the current culture, so the decimal separator expected in the field
-        /// text depends on the thread's culture. Null or unparsable text gives defaultValue.
+        /// The field text is read with a dot as the decimal separator, whatever the thread's
+        /// culture. Null or unparsable text gives defaultValue.
         /// </summary>
         public double getDataDblValue(int fieldId, double defaultValue = 0)
         {
             var result = 0.0D;
-            if (!double.TryParse(GetDataValue(fieldId), out result))
+            if (!double.TryParse(GetDataValue(fieldId), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result))
             {
                 return defaultValue;
             }
@@ -599,7 +599,7 @@ namespace TALRANIA.Net.Communication
         public double getDblValue(string value, double defaultValue = 0)
         {
             var result = 0.0D;
-            if (!double.TryParse(value, out result))
+            if (!double.TryParse(value, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result))
             {
                 return defaultValue;
             }

@@ -128,12 +128,16 @@ namespace TALRANIA.Net.Communication
 		}
 
 		/// <summary>
-		/// Only the framer is released. The socket handler stays attached but returns early from
-		/// now on.
+		/// The framer is released, once a receive callback in progress has finished, and the
+		/// socket handler is detached.
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
-			_iqp_framing = null;
+			if (_socket != null) _socket.OnReceiveDataIqp -= _socket_OnRxDataIQP;
+			lock (iqpDataLock)
+			{
+				_iqp_framing = null;
+			}
 		}
 
 		public IS21NetQueueData DataQueue
@@ -159,14 +163,13 @@ namespace TALRANIA.Net.Communication
 		private void _socket_OnRxDataIQP(object sender, ReceiveEventArgs e)
 		{
 
-			// Dispose sets the framer to null; from then on incoming data is dropped without being
-			// framed.
-			if (_iqp_framing == null) { return; }
-			
 			// Serialises feeding of the framer, so two receive callbacks cannot push their
 			// elements into it at the same time and mix their streams.
 			lock (iqpDataLock)
 			{
+				// Dispose sets the framer to null under the same lock; from then on incoming data
+				// is dropped without being framed.
+				if (_iqp_framing == null) { return; }
 				for (int i = 0; i < e.ReceivedData.Count; i++)
 				{
 					// Each received element goes to the framer on its own as a char. No text
@@ -259,10 +262,9 @@ namespace TALRANIA.Net.Communication
 				// itself, so two different pairs with equal hash codes share one slot.
 				int hash = (bestQuoteOrderBook.OrderBookType + bestQuoteOrderBook.Code).GetHashCode();
 
-				// TryAdd keeps an existing entry. While an unconsumed entry sits under this key,
-				// later frames for the same book are discarded, so the consumer has to remove
-				// entries to see updates.
-				BestQuoteFrameRecv.TryAdd(hash, bestQuoteOrderBook);
+				// A later frame for the same book replaces an unconsumed entry, so the consumer
+				// always finds the newest book.
+				BestQuoteFrameRecv[hash] = bestQuoteOrderBook;
 				BestQuoteFrameRecvEvent.Set();
 			}
 			else

@@ -75,8 +75,8 @@ namespace TALRANIA.Net.Communication
         #region IQPProtocolFraming
 
         /// <summary>
-        /// TryAdd leaves an existing entry for the same key in place. A consumer has to remove an
-        /// entry before a newer frame with that key can be stored.
+        /// A newer frame replaces an existing entry for the same key, so a consumer always finds
+        /// the newest book.
         /// </summary>
         public ConcurrentDictionary<int,IqpOrderBookData> BestQuoteFrameRecv = new ConcurrentDictionary<int, IqpOrderBookData>();
 
@@ -254,9 +254,9 @@ namespace TALRANIA.Net.Communication
                         while (true)
                         {
                             byte[] sendData;
-                            // isRun is checked per item so a long queue does not hold up Stop.
-                            // Items not yet sent stay in the queue.
-                            if (!this.txDataQueue.TryDequeue(out sendData) || !isRun)
+                            // isRun is checked per item, before the item is taken, so a long
+                            // queue does not hold up Stop. Items not yet sent stay in the queue.
+                            if (!isRun || !this.txDataQueue.TryDequeue(out sendData))
                                 break;
                             if (sendData != null)
                             {
@@ -341,7 +341,7 @@ namespace TALRANIA.Net.Communication
                     while (true)
                     {
                         RawReceivedDataArgs<string> dataQueue;
-                        if (!rxDataQueueText.TryDequeue(out dataQueue) || !isRunRecv)
+                        if (!isRunRecv || !rxDataQueueText.TryDequeue(out dataQueue))
                             break;
 
                         _frm.ProcessData(dataQueue.Data);
@@ -354,7 +354,7 @@ namespace TALRANIA.Net.Communication
                     while (true)
                     {
                         RawReceivedDataArgs<byte[]> dataQueue;
-                        if (!rxDataQueueBinary.TryDequeue(out dataQueue) || !isRunRecv)
+                        if (!isRunRecv || !rxDataQueueBinary.TryDequeue(out dataQueue))
                             break;
 
                         _frm.ProcessDataByte(dataQueue.Data);
@@ -406,7 +406,7 @@ namespace TALRANIA.Net.Communication
         private void IqpFrm_OnOrderBookDataFrame(object sender, IqpOrderBookData e)
         {
             int index = (e.Type + e.Code).GetHashCode();
-            this.BestQuoteFrameRecv.TryAdd(index, e);
+            this.BestQuoteFrameRecv[index] = e;
             this.BestQuoteFrameRecvEvent.Set();
         }
 

@@ -43,11 +43,12 @@ namespace TALRANIA.Net.Communication
         }
 
         /// <summary>
-        /// Only the framer is released. Later received bytes are then skipped, and the socket is
-        /// left as it is.
+        /// The framer is released and the receive handler detached, so the socket no longer holds
+        /// this object. The socket is left as it is.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (_socket != null) _socket.OnReceiveDataMI -= _socket_OnRxDataMI;
             _mi_framing = null;
         }
 

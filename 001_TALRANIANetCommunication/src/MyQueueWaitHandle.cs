@@ -36,6 +36,8 @@ namespace TALRANIA.Net.Communication
             if (this.Count <= 0)
             {
                 mut.Reset();
+                // An item queued between the count check and the reset sets the event again.
+                if (!this.IsEmpty) { mut.Set(); }
                 return found;
             }
             mut.Set();

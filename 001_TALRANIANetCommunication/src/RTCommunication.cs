@@ -73,11 +73,12 @@ namespace TALRANIA.Net.Communication
 
 
         /// <summary>
-        /// Only the framing reference is released here. The socket is not closed and the queues and
-        /// events stay as they are.
+        /// The framing is released and the receive handler detached, so the socket no longer holds
+        /// this object. The socket is not closed and the queues and events stay as they are.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (_socket != null) _socket.OnReceiveDataRT -= _socket_OnRxDataRT;
             _rt_framing = null;
         }
 
@@ -220,9 +221,9 @@ namespace TALRANIA.Net.Communication
         public void RequestClientPortfolioDetail(DateTime date, string clientId )
         {
             RTClientPortfolioDetailDataRequest req = new RTClientPortfolioDetailDataRequest();
-            // In a custom format "/" is the culture's date separator. Under invariant culture, 3
-            // January 2024 becomes "01/03/24", but a culture that uses "." gives "01.03.24".
-            req.Date = date.ToString("MM/dd/yy");
+            // The invariant culture keeps "/" as the date separator, so 3 January 2024 is always
+            // sent as "01/03/24".
+            req.Date = date.ToString("MM/dd/yy", System.Globalization.CultureInfo.InvariantCulture);
             req.ClientId = clientId;
             _socket.SendDataRT(_rt_framing.CreateFrame(req));
         }
@@ -248,9 +249,8 @@ namespace TALRANIA.Net.Communication
             RTTradeLimitDataRequest req = new RTTradeLimitDataRequest();
             req.ClientId = clientId;
             req.StockID = stockId;
-            // double.ToString() uses the current culture, so 1.5 is sent as "1,5" where the
-            // decimal separator is a comma.
-            req.Liquidity = stockLiquidity.ToString();
+            // Sent with a dot as the decimal separator, whatever the current culture.
+            req.Liquidity = stockLiquidity.ToString(System.Globalization.CultureInfo.InvariantCulture);
             req.BoardID = BoardID;
             _socket.SendDataRT(_rt_framing.CreateFrame(req));
         }
@@ -559,8 +559,8 @@ namespace TALRANIA.Net.Communication
 
         void _socket_OnRxDataRT( object sender, ReceiveEventArgs e )
         {
-            // Dispose sets the framing to null, but this handler stays subscribed to the socket,
-            // so any data that arrives after disposal is dropped here.
+            // Dispose sets the framing to null and detaches this handler; data from a receive
+            // already under way then is dropped here.
             if ( _rt_framing == null) return;
             for ( int data = 0; data < e.ReceivedData.Count; data++)
             {

@@ -35,6 +35,9 @@ namespace TALRANIA.Net.Communication
 
         protected virtual void Dispose(bool disposing)
         {
+            // The handler is detached, so a later receive neither reaches the nulled framing nor
+            // stops the handlers of a newer instance on the same socket.
+            if (_socket != null) _socket.OnReceiveDataRtbo -= _socket_OnRxDataRTBO;
             _rtbo_framing = null;
         }
         #endregion

@@ -61,10 +61,15 @@ namespace TALRANIA.Net.Communication
             key => new SubscriptionData(code, rank: 1, typeData), // Called for new key
             (key, existingValue) =>
             {
-                existingValue.SubscribeData();
-                // An entry created by InitializeData at rank 0 reaches rank 1 on its first
-                // Subscribe, so that call still reports a new feed subscription.
-                isNewSubscription = existingValue.Rank == 1; // If rank == 1, it was just added
+                // The entry is locked so its rank is read as this call left it. An entry that an
+                // Unsubscribe removes meanwhile fails the update, and a new one is added instead.
+                lock (existingValue)
+                {
+                    existingValue.SubscribeData();
+                    // An entry created by InitializeData at rank 0 reaches rank 1 on its first
+                    // Subscribe, so that call still reports a new feed subscription.
+                    isNewSubscription = existingValue.Rank == 1; // If rank == 1, it was just added
+                }
                 return existingValue;
             });
             return isNewSubscription; // True if new, false if updated
@@ -75,16 +80,20 @@ namespace TALRANIA.Net.Communication
             string key = $"{typeData}|{code}";
             if (subscriptions.TryGetValue($"{typeData}|{code}", out var subscriptionData))
             {
-                subscriptionData.UnsubscribeData();
-
-                // The entry is removed only when its last holder leaves, and true tells the caller
-                // to drop the feed.
-                if (subscriptionData.Rank <= 0)
+                // Locked like Subscribe, so no subscribe on this entry comes between the rank
+                // check and the removal.
+                lock (subscriptionData)
                 {
-                    subscriptions.TryRemove(key, out _);
-                    return true;
+                    subscriptionData.UnsubscribeData();
+
+                    // The entry is removed only when its last holder leaves, and true tells the
+                    // caller to drop the feed. An entry a later Subscribe put in its place stays.
+                    if (subscriptionData.Rank <= 0)
+                    {
+                        return subscriptions.TryRemove(new KeyValuePair<string, SubscriptionData>(key, subscriptionData));
+                    }
+                    return false;
                 }
-                return false;
             }
             return false;
         }
@@ -137,10 +146,17 @@ namespace TALRANIA.Net.Communication
                     .FirstOrDefault();  // Get the first candidate for removal
 
                 if (oldestKey == null) { return ""; }
-                // Another thread may have removed the key already, which also yields "".
-                if (subscriptions.TryRemove(oldestKey, out var data))
+                // Another thread may have removed the key already, or subscribed to it since,
+                // which also yields "".
+                if (subscriptions.TryGetValue(oldestKey, out var data))
                 {
-                    return data.Code;
+                    lock (data)
+                    {
+                        if (data.Rank == 0 && subscriptions.TryRemove(new KeyValuePair<string, SubscriptionData>(oldestKey, data)))
+                        {
+                            return data.Code;
+                        }
+                    }
                 }
             }
             return "";
@@ -191,19 +207,25 @@ namespace TALRANIA.Net.Communication
 
             public void SubscribeData()
             {
-                Rank += 1;
-                Version = Interlocked.Increment(ref _versionCounter);  // Increment version for ordering
+                lock (this)
+                {
+                    Rank += 1;
+                    Version = Interlocked.Increment(ref _versionCounter);  // Increment version for ordering
+                }
             }
 
             public void UnsubscribeData()
             {
                 // Rank never goes below zero, so repeated unsubscribes leave it at 0 and do not
                 // advance Version.
-                if (Rank > 0)
+                lock (this)
                 {
+                    if (Rank > 0)
+                    {
 
-                    Rank -= 1;
-                    Version = Interlocked.Increment(ref _versionCounter);  // Increment version for ordering
+                        Rank -= 1;
+                        Version = Interlocked.Increment(ref _versionCounter);  // Increment version for ordering
+                    }
                 }
             }
         }

@@ -86,8 +86,8 @@ namespace TALRANIA.Net.Communication
         /// <summary>
         /// Returns the last two characters of the reference, trimmed, as a channel code. For
         /// example "ORD12345WB" gives "WB". The result is empty for null or empty input, for
-        /// references of two characters or fewer, or when oldReference already contains the new
-        /// reference.
+        /// references of two characters or fewer, or when oldReference already contains that
+        /// channel code.
         /// </summary>
         private string getChannel(string newReference, string oldReference = "")
         {
@@ -95,7 +95,7 @@ namespace TALRANIA.Net.Communication
                 return string.Empty;
 
             // Throws if oldReference is null; every call shown passes either "" or Channel.
-            if (oldReference.Contains(newReference))
+            if (newReference.Length > 2 && oldReference.Contains(newReference.Substring(newReference.Length - 2, 2).Trim()))
                 return string.Empty;
 
             if (newReference.Length <= 2)
@@ -138,8 +138,8 @@ namespace TALRANIA.Net.Communication
             this.TradeVolume += data.TradeVolume;
             this.Amount += data.Amount;
 
-            // Checks the reference against the channel text gathered so far. An empty string, or a
-            // reference already contained in that text, adds nothing.
+            // Checks the reference's channel code against the channel text gathered so far. An
+            // empty string, or a code already contained in that text, adds nothing.
             var newChannel = getChannel(data.MarketReference, this.Channel);
             this.Channel += newChannel;
         }

@@ -9,10 +9,6 @@ namespace TALRANIA.ProtocolFraming.IqpFraming
     {
         public string DataType { get; set; }
         public string RankingType { get; set; }
-        /// <summary>
-        /// The Top values keep their empty-string initializers because Clear() resets only DataType
-        /// and RankingType.
-        /// </summary>
         public string Top1 { get; private set; } = "";
         public string Top2 { get; private set; } = "";
         public string Top3 { get; private set; } = "";
@@ -101,6 +97,8 @@ namespace TALRANIA.ProtocolFraming.IqpFraming
         {
             DataType = "";
             RankingType = "";
+            Top1 = Top2 = Top3 = Top4 = Top5 = Top6 = Top7 = Top8 = Top9 = Top10 = "";
+            Top11 = Top12 = Top13 = Top14 = Top15 = Top16 = Top17 = Top18 = Top19 = Top20 = "";
         }
 
         /// <summary>
