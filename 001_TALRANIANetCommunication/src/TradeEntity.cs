@@ -94,14 +94,12 @@ namespace TALRANIA.Net.Communication
             if (string.IsNullOrEmpty(newReference))
                 return string.Empty;
 
-            // Throws if oldReference is null; every call shown passes either "" or Channel.
-            if (newReference.Length > 2 && oldReference.Contains(newReference.Substring(newReference.Length - 2, 2).Trim()))
-                return string.Empty;
-
             if (newReference.Length <= 2)
                 return string.Empty;
 
-            return newReference.Substring(newReference.Length - 2, 2).Trim();
+            string channel = newReference.Substring(newReference.Length - 2, 2).Trim();
+            // Throws if oldReference is null; every call shown passes either "" or Channel.
+            return oldReference.Contains(channel) ? string.Empty : channel;
         }
 
         /// <summary>
