@@ -1314,22 +1314,22 @@ namespace TALRANIA.Net.Communication
             // one more than totalGroupCount. With 32 indices that is positions 5 to 12. In the
             // last group, slots whose number goes past the highest key in indexDefault are dropped
             // by the TryGetValue below.
-            int maxGroup = startIndex + totalGroupCount;
+            int lastPosition = startIndex + totalGroupCount;
             // Stopping at remark.Length keeps a short remarks string from throwing. The missing
             // groups simply give no memberships.
-            for (int count = startIndex; count <= maxGroup && count < remark.Length; count++)
+            for (int position = startIndex; position <= lastPosition && position < remark.Length; position++)
             {
-                string remarkData = remark[count].ToString();
+                string remarkData = remark[position].ToString();
 
-                if (remark2IndexMap.TryGetValue(remarkData, out var remarValueData))
+                if (remark2IndexMap.TryGetValue(remarkData, out var slots))
                 {
                     // Each group covers five indices, so position 7 (group 2) maps slot 1 to index
                     // 11 and slot 5 to index 15.
-                    int codeIndex = (count - startIndex) * 5;
+                    int groupOffset = (position - startIndex) * 5;
 
-                    foreach (int itemData in remarValueData)
+                    foreach (int slot in slots)
                     {
-                        if (indexDefault.TryGetValue(itemData + codeIndex, out var itemIndexData))
+                        if (indexDefault.TryGetValue(slot + groupOffset, out var itemIndexData))
                         {
                             // The entry for an index is created the first time any stock is seen
                             // in it. Entries and stocks are only added here and are never removed,
