@@ -268,8 +268,7 @@ namespace TALRANIA.Net.Communication
             // Uses the raw status from the record, which matches OrderStatus assigned above.
             AllowAmendWithrdaw = stateStatus.Contains(data.OrderStatus);
 
-            int ServerRowVersion = Utility.GetIntValue(data.RowVersion);
-            this.ServerRowVersion = ServerRowVersion;
+            this.ServerRowVersion = Utility.GetIntValue(data.RowVersion);
             this.RowVersion = 0;
         }
 
