@@ -23,7 +23,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         public RTClientAutoSplitData(RTData source) : base(source)
         {
             // Tags the frame as auto split data; the check below then requires 5 fields.
-            PacketType = Convert.ToString(125, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientAutoSplit, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)5);
         }
 

@@ -17,7 +17,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         {
             // The request uses the same packet type code as the data frame below, so the field
             // count, 9 here against 76 there, is what tells the two apart when wrapping.
-            PacketType = Convert.ToString(86, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientPositionPortfolio, System.Globalization.CultureInfo.InvariantCulture);
             // Rejects a source that does not have exactly the 9 request fields, so a 76-field data
             // frame cannot be wrapped as a request.
             AssertFieldCount((int)9);
@@ -125,7 +125,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         {
             // Shares its packet type code with the portfolio request; only the 76-field check
             // below separates the two shapes.
-            PacketType = Convert.ToString(86, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientPositionPortfolio, System.Globalization.CultureInfo.InvariantCulture);
             // All 76 positions, indexes 0 to 75, are used by the properties below, so the count
             // and the highest index must change together.
             AssertFieldCount((int)76);

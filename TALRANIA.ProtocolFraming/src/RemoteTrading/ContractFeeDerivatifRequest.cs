@@ -10,7 +10,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         public RTContractFeeDerivatifRequest(RTData source) : base(source)
         {
             // Request and reply share this code; the request needs 2 fields and the reply 4.
-            PacketType = Convert.ToString(129, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ContractFeeDeriv, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)2);
         }
         public RTContractFeeDerivatifRequest() : base((int)2, EnumRemoteTradingFrame.ContractFeeDeriv)
@@ -33,7 +33,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
     {
         public RTContractFeeDerivatif(RTData source) : base(source)
         {
-            PacketType = Convert.ToString(129, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ContractFeeDeriv, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)4);
         }
         public RTContractFeeDerivatif() : base((int)4, EnumRemoteTradingFrame.ContractFeeDeriv)

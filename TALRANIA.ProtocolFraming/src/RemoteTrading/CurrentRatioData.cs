@@ -11,7 +11,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         {
             // Uses the same packet type code as RTCurrentRatioData; the field count, 1 here
             // against 3 there, decides which shape a source fits.
-            PacketType = Convert.ToString(98, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.CurrentRatio, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)1);
         }
         public RTCurrentRatioRequest() : base((int)1, EnumRemoteTradingFrame.CurrentRatio)
@@ -30,7 +30,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
     {
         public RTCurrentRatioData(RTData source) : base(source)
         {
-            PacketType = Convert.ToString(98, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.CurrentRatio, System.Globalization.CultureInfo.InvariantCulture);
             // Needs exactly 3 fields: ClientID, CurrentRatio and BidCreditLimit.
             AssertFieldCount((int)3);
         }

@@ -11,7 +11,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         {
             // Shares its code with RTPotentialRatioData; this request needs 3 fields and the reply
             // 2.
-            PacketType = Convert.ToString(99, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.NewCurrentRatio, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)3);
         }
         /// <summary>
@@ -44,7 +44,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
     {
         public RTPotentialRatioData(RTData source) : base(source)
         {
-            PacketType = Convert.ToString(99, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.NewCurrentRatio, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)2);
         }
         public RTPotentialRatioData() : base((int)2, EnumRemoteTradingFrame.NewCurrentRatio)

@@ -17,7 +17,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         {
             // Each reply frame holds one row of the price table; Record and TotalRecord give its
             // place in the full set.
-            PacketType = Convert.ToString(104, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.PriceFraksi, System.Globalization.CultureInfo.InvariantCulture);
             // Needs exactly 8 fields; the row's range, step and limit values sit at fixed indexes
             // 0 to 7.
             AssertFieldCount((int)8);

@@ -23,7 +23,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         public RTClientARAPData(RTData source) : base(source)
         {
             // Tags the frame as AR and AP data before the 9-field check.
-            PacketType = Convert.ToString(107, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientARAP, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)9);
         }
 

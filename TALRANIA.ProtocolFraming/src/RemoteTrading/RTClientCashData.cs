@@ -17,7 +17,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
             // Setting the packet type from an existing frame's data gives it the same code this
             // frame type uses, so it is recognised as client cash data whatever the source
             // carried.
-            PacketType = Convert.ToString(82, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientCash, System.Globalization.CultureInfo.InvariantCulture);
             // Stops the wrapper if the source does not carry exactly the 17 fields the properties
             // below index, so no getter or setter reads past the field list.
             AssertFieldCount((int)17);

@@ -15,7 +15,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         public RTClientPositionDerivatif(RTData source)
             : base(source)
         {
-            PacketType = Convert.ToString(132, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientPositionDeriv, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount(32);
         }
         /// <summary>

@@ -10,7 +10,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
     {
         public RTClientPositionDerivatifRequest(RTData source) : base(source)
         {
-            PacketType = Convert.ToString(132, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientPositionDeriv, System.Globalization.CultureInfo.InvariantCulture);
             // Requires exactly 9 fields even though only indexes 0 to 4 have properties here.
             AssertFieldCount((int)9);
         }

@@ -16,7 +16,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         {
             // The packet type is rewritten so a frame built from generic data is tagged as client
             // stock data.
-            PacketType = Convert.ToString(83, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.ClientStock, System.Globalization.CultureInfo.InvariantCulture);
             // The 29 here must equal the count passed by the parameterless constructor and exceed
             // the highest index used, 28.
             AssertFieldCount((int)29);

@@ -11,7 +11,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         public RTTradeLimitDerivatifDataRequest(RTData source) : base(source)
         {
             // Shares its code with the reply; the request needs 5 fields and the reply 3.
-            PacketType = Convert.ToString(140, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.TradeLimitDeriv, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)5);
         }
         public RTTradeLimitDerivatifDataRequest() : base((int)5, EnumRemoteTradingFrame.TradeLimitDeriv)
@@ -53,7 +53,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
     {
         public RTTradeLimitDerivatifData(RTData source) : base(source)
         {
-            PacketType = Convert.ToString(140, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.TradeLimitDeriv, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)3);
         }
         public RTTradeLimitDerivatifData() : base((int)3, EnumRemoteTradingFrame.TradeLimitDeriv)

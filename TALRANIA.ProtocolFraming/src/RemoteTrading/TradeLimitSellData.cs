@@ -11,7 +11,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
         {
             // Request and reply share a code and both have 2 fields, so the field count alone
             // cannot tell which one a source frame holds.
-            PacketType = Convert.ToString(96, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.TradeLimitSell, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)2);
         }
         public RTTradeLimitSellDataRequest() : base((int)2, EnumRemoteTradingFrame.TradeLimitSell)
@@ -36,7 +36,7 @@ namespace TALRANIA.ProtocolFraming.RemoteTrading
     {
         public RTTradeLimitSellData(RTData source) : base(source)
         {
-            PacketType = Convert.ToString(96, System.Globalization.CultureInfo.InvariantCulture);
+            PacketType = Convert.ToString((int)EnumRemoteTradingFrame.TradeLimitSell, System.Globalization.CultureInfo.InvariantCulture);
             AssertFieldCount((int)2);
         }
         public RTTradeLimitSellData() : base((int)2, EnumRemoteTradingFrame.TradeLimitSell)
