@@ -30,8 +30,7 @@ namespace TALRANIA.ProtocolFraming.IqpFraming
         public void ProcessDataByte(byte[] dataRecv)
         {
             // Bytes are decoded as ASCII, so any byte above 127 turns into '?' before parsing.
-            var dt = System.Text.Encoding.ASCII.GetString(dataRecv);
-            ProcessData(dt);
+            ProcessData(System.Text.Encoding.ASCII.GetString(dataRecv));
         }
 
         /// <summary>
