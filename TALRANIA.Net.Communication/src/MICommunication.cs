@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using TALRANIA.Net.Common;
 using TALRANIA.SecureMultiSocket;
 using TALRANIA.ProtocolFraming.MIFrame;
@@ -181,16 +180,12 @@ namespace TALRANIA.Net.Communication
          * ************************************************************/
         private void _socket_OnRxDataMI(object sender, ReceiveEventArgs e)
         {
-            List<Byte> listByte = new List<byte>();
-
             for (int i = 0; i < e.ReceivedData.Count; i++)
             {
                 // The try is inside the loop, so a failure on one byte skips only that byte and
                 // the rest of the buffer is still framed.
                 try
                 {
-                    listByte.Add(e.ReceivedData[i]);
-
                     if (this._mi_framing != null)
                         _mi_framing.ProcessStream((char)e.ReceivedData[i]);
                 }
@@ -204,7 +199,7 @@ namespace TALRANIA.Net.Communication
         private void _mi_framing_OnNewFrame(object sender, NewFrameEventArgs e)
         {
             // Enqueue precedes Set, so a consumer woken by rxQueueMIEvent finds the frame.
-            MIData packData = new MIData((MIData)(object)e.Data);
+            MIData packData = new MIData((MIData)e.Data);
             rxQueueMI.Enqueue(packData);
             rxQueueMIEvent.Set();
         }
