@@ -90,8 +90,8 @@ namespace TALRANIA.Net.Communication
             rtOrderReq.MarketOrderId = "0";
 
             // convert to byte array
-            MIFraming _mi_framing = new MIFraming();
-            byte[] bData = _mi_framing.CreateFrame(rtOrderReq,0);
+            MIFraming framing = new MIFraming();
+            byte[] bData = framing.CreateFrame(rtOrderReq,0);
 
             // sending via SocketMI
             _socket.SendDataMI(bData);
@@ -117,8 +117,8 @@ namespace TALRANIA.Net.Communication
             rtTradeReq.WithOutCPFirm = "0";
 
             // convert to byte array
-            MIFraming _mi_framing = new MIFraming();
-            byte[] bData = _mi_framing.CreateFrame(rtTradeReq,0);
+            MIFraming framing = new MIFraming();
+            byte[] bData = framing.CreateFrame(rtTradeReq,0);
 
             // sending via SocketMI
             _socket.SendDataMI(bData);
@@ -146,8 +146,8 @@ namespace TALRANIA.Net.Communication
             rtTradeReq.TradeId = tradeId;
 
             // convert to byte array
-            MIFraming _mi_framing = new MIFraming();
-            byte[] bData = _mi_framing.CreateFrame(rtTradeReq,0);
+            MIFraming framing = new MIFraming();
+            byte[] bData = framing.CreateFrame(rtTradeReq,0);
 
             // sending via SocketMI
             _socket.SendDataMI(bData);
@@ -162,8 +162,8 @@ namespace TALRANIA.Net.Communication
             checkConnectReq.TerminalId = terminalId;
 
             // convert to byte array
-            MIFraming _mi_framing = new MIFraming();
-            byte[] bData = _mi_framing.CreateFrame(checkConnectReq,0);
+            MIFraming framing = new MIFraming();
+            byte[] bData = framing.CreateFrame(checkConnectReq,0);
 
             // sending via SocketMI
             _socket.SendDataMI(bData);
