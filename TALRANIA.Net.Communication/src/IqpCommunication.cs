@@ -285,9 +285,9 @@ namespace TALRANIA.Net.Communication
 				fdStockStatic = new SubscribtionFrameData();
 
 				fdStockStatic.Clear();
-				fdStockStatic.SubscribeField((EnumQuoteFieldIdCode)0);
-				fdStockStatic.SubscribeField((EnumQuoteFieldIdCode)61);
-				fdStockStatic.SubscribeField((EnumQuoteFieldIdCode)122);
+				fdStockStatic.SubscribeField(EnumQuoteFieldIdCode.Code);
+				fdStockStatic.SubscribeField(EnumQuoteFieldIdCode.ClosePrice);
+				fdStockStatic.SubscribeField(EnumQuoteFieldIdCode.CloseLot);
 			}
 
 			for (int i = 0; i < stocks.Length; i++)
@@ -311,26 +311,26 @@ namespace TALRANIA.Net.Communication
 				fdQuoteOB = new SubscribtionFrameData();
 
 				fdQuoteOB.Clear();
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)0);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)1);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)54);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)57);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)59);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)61);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)82);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)56);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)117);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)64);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)65);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)70);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)104);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)105);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)102);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)103);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)116);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)13);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)150);
-				fdQuoteOB.SubscribeField((EnumQuoteFieldIdCode)91);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.Code);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.Name);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.OpenPrice);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.HighTradePrice);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.LowTradePrice);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.ClosePrice);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.PriceChange);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.LastTradedPrice);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.PercentageChange);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.TradableVolume);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.TradableValue);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.TotalFrequency);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.BrokerDomesticBuyerValue);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.BrokerDomesticSellerValue);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.BrokerForeignBuyerValue);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.BrokerForeignSellerValue);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.AveragePrice);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.Remark);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.IepIev);
+				fdQuoteOB.SubscribeField(EnumQuoteFieldIdCode.AlertDateTime);
 			}
 
 			// fdQuoteOB is shared between calls, so the previous code is cleared before this one
@@ -409,23 +409,23 @@ namespace TALRANIA.Net.Communication
 
 				fdIndex.Clear();
 				//index
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)0);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)74);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)78);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)76);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)80);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)83);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)73);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)117);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)13);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)68);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)66);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)69);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)67);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)70);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)65);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)64);
-				fdIndex.SubscribeField((EnumQuoteFieldIdCode)3);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.Code);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.OpenIndex);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.LowIndex);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.HighIndex);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.CloseIndex);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.IndexChange);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.LastIndex);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.PercentageChange);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.Remark);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.BoughtFrequency);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.BoughtValue);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.SoldFrequency);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.SoldValue);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.TotalFrequency);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.TradableValue);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.TradableVolume);
+				fdIndex.SubscribeField(EnumQuoteFieldIdCode.Status);
 			}
 		}
 
@@ -437,29 +437,29 @@ namespace TALRANIA.Net.Communication
 
 				fdQuote.Clear();
 				//quote
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)0);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)1);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)54);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)57);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)59);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)61);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)82);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)56);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)117);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)64);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)114);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)65);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)70);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)106);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)31);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)24);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)110);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)46);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)39);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)116);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)13);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)150);
-				fdQuote.SubscribeField((EnumQuoteFieldIdCode)91);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.Code);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.Name);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.OpenPrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.HighTradePrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.LowTradePrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.ClosePrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.PriceChange);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.LastTradedPrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.PercentageChange);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.TradableVolume);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.TradableLot);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.TradableValue);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.TotalFrequency);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.BidLot);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.BidVolume);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.BidPrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.OfferLot);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.OfferVolume);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.OfferPrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.AveragePrice);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.Remark);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.IepIev);
+				fdQuote.SubscribeField(EnumQuoteFieldIdCode.AlertDateTime);
 			}
 
 		}
