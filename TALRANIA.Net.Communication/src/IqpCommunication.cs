@@ -486,16 +486,16 @@ namespace TALRANIA.Net.Communication
 			// Splits the list into frames of at most 20 codes, so 45 codes go out as 20, 20 and 5,
 			// and an empty list sends nothing. In WS mode the same loop only registers each code,
 			// because InterestingOnQuote already sends one request per code.
-			int i, j, k;
+			int i, batchSize, k;
 
 			if (iqpWs_Qoute)
 			{
 				i = 0;
-				j = 20;
+				batchSize = 20;
 
 				while (i < codeList.Count)
 				{
-					for (k = 0; k < j; k++)
+					for (k = 0; k < batchSize; k++)
 					{
 						if (i >= codeList.Count) { break; }
 
@@ -510,11 +510,11 @@ namespace TALRANIA.Net.Communication
 				fdQuote.ClearStock();
 
 				i = 0;
-				j = 20;
+				batchSize = 20;
 
 				while (i < codeList.Count)
 				{
-					for (k = 0; k < j; k++)
+					for (k = 0; k < batchSize; k++)
 					{
 						if (i >= codeList.Count) { break; }
 
@@ -547,16 +547,16 @@ namespace TALRANIA.Net.Communication
 		/////////////////////////////////////////////////////////////////////////////////////////////
 		public void RequestIndexData(List<string> codeList)
 		{
-			int i, j, k;
+			int i, batchSize, k;
 
 			if (iqpWs_Qoute)
 			{
 				i = 0;
-				j = 20;
+				batchSize = 20;
 
 				while (i < codeList.Count)
 				{
-					for (k = 0; k < j; k++)
+					for (k = 0; k < batchSize; k++)
 					{
 						if (i >= codeList.Count) { break; }
 
@@ -571,11 +571,11 @@ namespace TALRANIA.Net.Communication
 				fdIndex.ClearStock();
 
 				i = 0;
-				j = 20;
+				batchSize = 20;
 
 				while (i < codeList.Count)
 				{
-					for (k = 0; k < j; k++)
+					for (k = 0; k < batchSize; k++)
 					{
 						if (i >= codeList.Count) { break; }
 
@@ -726,11 +726,11 @@ namespace TALRANIA.Net.Communication
 							// 128 to 255 into U+FFFD.
 							utf8Byte[0] = (byte)top20WS.Type20Data;
 
-							string utf8BytesCode = System.Text.Encoding.UTF8.GetString(utf8Byte);
+							string top20Id = System.Text.Encoding.UTF8.GetString(utf8Byte);
 
 							SubsTop20FrameData frame = new SubsTop20FrameData();
 
-							frame.Top20Id = utf8BytesCode;
+							frame.Top20Id = top20Id;
 							frame.Status = "1";
 
 
@@ -988,11 +988,11 @@ namespace TALRANIA.Net.Communication
 					// unsubscribe name the same ranking.
 					utf8Byte[0] = (byte)theType;
 
-					string utf8BytesCode = System.Text.Encoding.UTF8.GetString(utf8Byte);
+					string top20Id = System.Text.Encoding.UTF8.GetString(utf8Byte);
 
 					SubsTop20FrameData frame = new SubsTop20FrameData();
 
-					frame.Top20Id = utf8BytesCode;
+					frame.Top20Id = top20Id;
 					frame.Status = "1";
 
 
@@ -1023,11 +1023,11 @@ namespace TALRANIA.Net.Communication
 					byte[] utf8Byte = new byte[1];
 					utf8Byte[0] = (byte)theType;
 
-					string utf8BytesCode = System.Text.Encoding.UTF8.GetString(utf8Byte);
+					string top20Id = System.Text.Encoding.UTF8.GetString(utf8Byte);
 
 					SubsTop20FrameData frame = new SubsTop20FrameData();
 
-					frame.Top20Id = utf8BytesCode;
+					frame.Top20Id = top20Id;
 					frame.Status = "0";
 
 
