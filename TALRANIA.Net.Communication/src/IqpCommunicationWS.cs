@@ -211,8 +211,8 @@ namespace TALRANIA.Net.Communication
                 // The 6-second timeout keeps the loop turning without signals. With the 15-second
                 // rule below, an idle ping goes out between 15 and about 21 seconds after the last
                 // send.
-                var isSignalled = WaitHandle.WaitAny(waits, 6000);
-                if (isSignalled == 0)
+                var signalled = WaitHandle.WaitAny(waits, 6000);
+                if (signalled == 0)
                 {
                     break;
                 }
@@ -325,39 +325,39 @@ namespace TALRANIA.Net.Communication
             _frm.OnSessionChangedFrame += IqpFrm_OnSessionChangedFrame;
             _frm.OnIDXDataFrame += IqpFrm_OnIDXDataFrame;
 
-            WaitHandle[] orderWaits = new WaitHandle[] { classDisposeEvent.WaitHandle, rxDataQueueTextEvent, rxDataQueueBinaryEvent };
+            WaitHandle[] waits = new WaitHandle[] { classDisposeEvent.WaitHandle, rxDataQueueTextEvent, rxDataQueueBinaryEvent };
 
             while (isRunRecv)
             {
-                System.Int32 isSingle = WaitHandle.WaitAny(orderWaits, 6000);
+                System.Int32 signalled = WaitHandle.WaitAny(waits, 6000);
 
-                if (isSingle == 0)
+                if (signalled == 0)
                     break;
 
                 // If both events are set, WaitAny reports only the text slot. The binary event
                 // stays signalled and is drained on the next pass.
-                if (isSingle == 1)
+                if (signalled == 1)
                 {
                     while (true)
                     {
-                        RawReceivedDataArgs<string> dataQueue;
-                        if (!isRunRecv || !rxDataQueueText.TryDequeue(out dataQueue))
+                        RawReceivedDataArgs<string> received;
+                        if (!isRunRecv || !rxDataQueueText.TryDequeue(out received))
                             break;
 
-                        _frm.ProcessData(dataQueue.Data);
+                        _frm.ProcessData(received.Data);
 
                     }
                 }
 
-                if (isSingle == 2)
+                if (signalled == 2)
                 {
                     while (true)
                     {
-                        RawReceivedDataArgs<byte[]> dataQueue;
-                        if (!isRunRecv || !rxDataQueueBinary.TryDequeue(out dataQueue))
+                        RawReceivedDataArgs<byte[]> received;
+                        if (!isRunRecv || !rxDataQueueBinary.TryDequeue(out received))
                             break;
 
-                        _frm.ProcessDataByte(dataQueue.Data);
+                        _frm.ProcessDataByte(received.Data);
 
                     }
                 }
