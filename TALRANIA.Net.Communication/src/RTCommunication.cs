@@ -562,12 +562,12 @@ namespace TALRANIA.Net.Communication
             // Dispose sets the framing to null and detaches this handler; data from a receive
             // already under way then is dropped here.
             if ( _rt_framing == null) return;
-            for ( int data = 0; data < e.ReceivedData.Count; data++)
+            for ( int i = 0; i < e.ReceivedData.Count; i++)
             {
                 // Each received element is cast to char and pushed into the state machine one at a
                 // time. Frame boundaries come from the framing, not from how the socket splits the
                 // data, so a frame cut across two receive events is completed on the next call.
-                _rt_framing.ProcessStream( ( char )e.ReceivedData[ data ] );
+                _rt_framing.ProcessStream( ( char )e.ReceivedData[ i ] );
             }
         }
 
