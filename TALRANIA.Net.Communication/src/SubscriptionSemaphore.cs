@@ -171,7 +171,7 @@ namespace TALRANIA.Net.Communication
         {
             return subscriptions.Values
                  .OrderBy(s => s.Version)
-                 .Select(kv => kv.Code)
+                 .Select(s => s.Code)
                  .ToList();
         }
 
