@@ -6,11 +6,11 @@ namespace TALRANIA.Net.Communication
 {
     public class MyQueueWaitHandle<T> : ConcurrentQueue<T>, IDisposable
     {
-        private AutoResetEvent mut;
+        private AutoResetEvent waitHandle;
 
         public MyQueueWaitHandle()
         {
-            mut = new AutoResetEvent(false);
+            waitHandle = new AutoResetEvent(false);
         }
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace TALRANIA.Net.Communication
         public void Enqueue(T obj)
         {
             base.Enqueue(obj);
-            mut.Set();
+            waitHandle.Set();
         }
 
         public bool TryDequeue(out T obj)
@@ -35,12 +35,12 @@ namespace TALRANIA.Net.Communication
             // draining and one Set is not lost when several items were queued.
             if (this.Count <= 0)
             {
-                mut.Reset();
+                waitHandle.Reset();
                 // An item queued between the count check and the reset sets the event again.
-                if (!this.IsEmpty) { mut.Set(); }
+                if (!this.IsEmpty) { waitHandle.Set(); }
                 return found;
             }
-            mut.Set();
+            waitHandle.Set();
             return found;
 
         }
@@ -57,7 +57,7 @@ namespace TALRANIA.Net.Communication
 
         public AutoResetEvent GetWaitHandle()
         {
-            return mut;
+            return waitHandle;
         }
 
 
@@ -68,7 +68,7 @@ namespace TALRANIA.Net.Communication
         {
             // Only sets the event, waking a waiting consumer so it can see a stop request; the
             // handle itself is not released.
-            mut.Set();
+            waitHandle.Set();
         }
     }
 
