@@ -49,8 +49,7 @@ namespace TALRANIA.Net.Communication
         {
             while (!this.IsEmpty)
             {
-                T lastItem;
-                base.TryDequeue(out lastItem);
+                base.TryDequeue(out _);
 
             }
         }
