@@ -78,7 +78,7 @@ namespace TALRANIA.Net.Communication
         public static bool Unsubscribe(string code, IQPDataTypeEnum typeData)
         {
             string key = $"{typeData}|{code}";
-            if (subscriptions.TryGetValue($"{typeData}|{code}", out var subscriptionData))
+            if (subscriptions.TryGetValue(key, out var subscriptionData))
             {
                 // Locked like Subscribe, so no subscribe on this entry comes between the rank
                 // check and the removal.
