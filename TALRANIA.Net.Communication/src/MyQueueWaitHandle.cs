@@ -29,7 +29,7 @@ namespace TALRANIA.Net.Communication
             {
                 obj = default(T);
                 return false;
-            };
+            }
             var found = base.TryDequeue(out obj);
             // The event is left signalled while items remain, so a consumer woken by it keeps
             // draining and one Set is not lost when several items were queued.
